@@ -17,7 +17,6 @@ using Telerik.WinControls.Themes;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.Enumerations;
 using Lorvator.Utility;
-using Lorvator.Data.Tools;
 
 namespace Lorvator.Reporting
 {

@@ -9,7 +9,7 @@ using Lorvator.Shared;
 using Lorvator.Flash.ExternalInterface;
 using Lorvator.Data.Answers;
 using Lorvator.Flash.Graph.Reporting;
-using Lorvator.Languages.ReadCsv;
+using static Lorvator.Languages.ReadCsv;
 using System.Diagnostics;
 
 namespace Lorvator.Reporting.PDFReports
@@ -20,6 +20,22 @@ namespace Lorvator.Reporting.PDFReports
         private int numberofquestions = 0;
         private string quizname = "";
         private bool AnswerKey=false;
+
+        static ansreport()
+        {
+            // Windows' own fonts are used there; elsewhere Verdana falls back to PDFsharp's failsafe font.
+            PdfSharp.Fonts.GlobalFontSettings.UseWindowsFontsUnderWindows = true;
+            PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+        }
+
+        // PDFsharp takes no System.Drawing image, so it is handed over as a PNG.
+        private static PdfSharp.Drawing.XImage ToXImage(Image image)
+        {
+            MemoryStream png = new MemoryStream();
+            image.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            png.Position = 0;
+            return PdfSharp.Drawing.XImage.FromStream(png);
+        }
 
         public ansreport(string filename)
         {
@@ -177,9 +193,9 @@ namespace Lorvator.Reporting.PDFReports
 
             // These 1x1 bitmaps stand in when a resource fails to load, so drawing the tick, cross
             // or logo still has an image to use.
-            PdfSharp.Drawing.XImage imgfile = (PdfSharp.Drawing.XImage)(Image)new Bitmap(1, 1); //dummy
-            PdfSharp.Drawing.XImage Qlogo = (PdfSharp.Drawing.XImage)(Image)new Bitmap(1, 1); //dummy
-            PdfSharp.Drawing.XImage wrongImg = (PdfSharp.Drawing.XImage)(Image)new Bitmap(1, 1); //dummy
+            PdfSharp.Drawing.XImage imgfile = ToXImage(new Bitmap(1, 1)); //dummy
+            PdfSharp.Drawing.XImage Qlogo = ToXImage(new Bitmap(1, 1)); //dummy
+            PdfSharp.Drawing.XImage wrongImg = ToXImage(new Bitmap(1, 1)); //dummy
 
             try
             {
@@ -188,16 +204,16 @@ namespace Lorvator.Reporting.PDFReports
                 // transparent color.
                 Bitmap bmp = Image.FromStream(imgStrm) as Bitmap;  //convert to Bitmap to enable transparrancy
                 bmp.MakeTransparent();
-                imgfile = (PdfSharp.Drawing.XImage)((Image)bmp);
+                imgfile = ToXImage(bmp);
 
                 imgStrm = this.GetType().Assembly.GetManifestResourceStream("Lorvator.Reporting.Resources.cross.png");
                 bmp = Image.FromStream(imgStrm) as Bitmap;  //convert to Bitmap to enable transparrancy
                 bmp.MakeTransparent();
-                wrongImg = (PdfSharp.Drawing.XImage)((Image)bmp);
+                wrongImg = ToXImage(bmp);
 
                 imgStrm = this.GetType().Assembly.GetManifestResourceStream("Lorvator.Reporting.Resources.Qlogo.png");
                 Bitmap bmpQW = Image.FromStream(imgStrm) as Bitmap;
-                Qlogo = (PdfSharp.Drawing.XImage)((Image)bmpQW);
+                Qlogo = ToXImage(bmpQW);
                 imgStrm.Close();
             }
             catch (Exception)
@@ -207,7 +223,7 @@ namespace Lorvator.Reporting.PDFReports
             PdfSharp.Pdf.PdfDocument pdf = new PdfSharp.Pdf.PdfDocument();
 
             PdfSharp.Drawing.XPdfFontOptions options = new PdfSharp.Drawing.XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.Unicode);
-            PdfSharp.Drawing.XFont smallfont = new PdfSharp.Drawing.XFont("Verdana", 8, PdfSharp.Drawing.XFontStyle.Bold, options);
+            PdfSharp.Drawing.XFont smallfont = new PdfSharp.Drawing.XFont("Verdana", 8, PdfSharp.Drawing.XFontStyleEx.Bold, options);
 
             int imagesize = 15;
             PdfSharp.Drawing.XRect rect = new PdfSharp.Drawing.XRect(0, 0, 180, 210);
@@ -243,7 +259,7 @@ namespace Lorvator.Reporting.PDFReports
                 PdfSharp.Drawing.XRect rect3 = new PdfSharp.Drawing.XRect(new PdfSharp.Drawing.XPoint(), gfx.PageSize);
                 rect3.Inflate(-10, -20);
                 gfx.DrawImage((PdfSharp.Drawing.XImage)Qlogo, 20, 10, 118, 20);
-                gfx.DrawString(fa[x][1].Name, new PdfSharp.Drawing.XFont("Verdana", 16, PdfSharp.Drawing.XFontStyle.Regular, options), PdfSharp.Drawing.XBrushes.Black, (PdfSharp.Drawing.XRect)rect3, PdfSharp.Drawing.XStringFormats.TopCenter);
+                gfx.DrawString(fa[x][1].Name, new PdfSharp.Drawing.XFont("Verdana", 16, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Black, (PdfSharp.Drawing.XRect)rect3, PdfSharp.Drawing.XStringFormats.TopCenter);
 
                 for (i = 1; i <= numberofquestions; ++i)
                 {
@@ -254,7 +270,7 @@ namespace Lorvator.Reporting.PDFReports
                     xgfx.DrawRoundedRectangle(pen, (PdfSharp.Drawing.XBrush)gbrush, rect, new PdfSharp.Drawing.XSize((double)imagesize, (double)imagesize));
                     
 
-                    xgfx.DrawString(" ", new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyle.Regular, options), PdfSharp.Drawing.XBrushes.Blue, 20, 13, PdfSharp.Drawing.XStringFormats.TopLeft);
+                    xgfx.DrawString(" ", new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Blue, 20, 13, PdfSharp.Drawing.XStringFormats.TopLeft);
 
                     if (fa[x][i] != null)
                     {
@@ -263,14 +279,14 @@ namespace Lorvator.Reporting.PDFReports
                         // compared as lowercase text.
                         if(fa[x][i].IsSpontaneousQuestion.ToLower() =="true")
                         {
-                            xgfx.DrawString(SharedLocalizer.GetStringID(515) + " " + fa[x][i].QuestionNumber, new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyle.Bold, options), PdfSharp.Drawing.XBrushes.Black, 21, 14, PdfSharp.Drawing.XStringFormats.TopLeft);
+                            xgfx.DrawString(SharedLocalizer.GetStringID(515) + " " + fa[x][i].QuestionNumber, new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Bold, options), PdfSharp.Drawing.XBrushes.Black, 21, 14, PdfSharp.Drawing.XStringFormats.TopLeft);
                         }
                         else
                         {
                             // Non-spontaneous questions are numbered in their own sequence by
                             // bonus, not by QuestionNumber.
                             ++bonus;
-                            xgfx.DrawString(SharedLocalizer.GetStringID(516) + " " + bonus, new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyle.Bold, options), PdfSharp.Drawing.XBrushes.Black, 25, 14, PdfSharp.Drawing.XStringFormats.TopLeft);
+                            xgfx.DrawString(SharedLocalizer.GetStringID(516) + " " + bonus, new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Bold, options), PdfSharp.Drawing.XBrushes.Black, 25, 14, PdfSharp.Drawing.XStringFormats.TopLeft);
                         }
 
                         
@@ -324,7 +340,7 @@ namespace Lorvator.Reporting.PDFReports
                             if (!File.Exists(flashpath.RootLorvatorTempFlashScreenshots + @"\" + imgname))
                             {
                                 xgfx.DrawRectangle(PdfSharp.Drawing.XBrushes.White, textrect);
-                                xgfx.DrawString(SharedLocalizer.GetStringID(520), new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyle.Regular, options), PdfSharp.Drawing.XBrushes.Black, 45, 80, PdfSharp.Drawing.XStringFormats.TopLeft);
+                                xgfx.DrawString(SharedLocalizer.GetStringID(520), new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Black, 45, 80, PdfSharp.Drawing.XStringFormats.TopLeft);
                             }
                         }
                         string answer = fa[x][i].CorrectAnswer;
@@ -545,7 +561,7 @@ namespace Lorvator.Reporting.PDFReports
                 {
                     double percent = (Convert.ToDouble(yp) / Convert.ToDouble(pend)) * 100;
                     percent = Math.Round(percent, 2);
-                    gfx.DrawString(SharedLocalizer.GetStringID(486) + " : " + yp + " / " + pend + "   (" + percent + "%)", new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyle.Regular, options), PdfSharp.Drawing.XBrushes.Black, 400, 780, PdfSharp.Drawing.XStringFormats.TopLeft);
+                    gfx.DrawString(SharedLocalizer.GetStringID(486) + " : " + yp + " / " + pend + "   (" + percent + "%)", new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Black, 400, 780, PdfSharp.Drawing.XStringFormats.TopLeft);
                 }
                 yp = 0;
                 pend = 0;
