@@ -20,13 +20,17 @@ namespace Lorvator.Data
             dataSet.Tables["Class"].Rows.Add(ActivityName, Participants.Count, CurrentParticipants, questions.Count);
             foreach (Participant participant in Participants)
             {
-                dataSet.Tables["Participant"].Rows.Add(participant.ParticipantID, participant.Name, participant.FirstName,
-                    participant.LastName, participant.Group, participant.LoginTime != null, participant.LoginTime);
+                Result result = Score(participant, -1);
+                dataSet.Tables["Participant"].Rows.Add(participant.ParticipantID, participant.Name, participant.FirstName, participant.LastName,
+                    participant.Group, participant.LoginTime != null, participant.LoginTime, result.Points, result.Possible, result.Percent);
                 foreach (Question question in questions)
                 {
                     Answer answer = AnswerOf(participant, question);
+                    AnswerStatus status;
+                    int earned = Earned(question, answer, -1, out status);
                     if (answer != null)
-                        dataSet.Tables["Answers"].Rows.Add(participant.ParticipantID, participant.Name, QuestionNumber(question), answer.Text, answer.ResponseTime.ToString());
+                        dataSet.Tables["Answers"].Rows.Add(participant.ParticipantID, participant.Name, QuestionNumber(question), answer.Text,
+                            answer.ResponseTime.ToString(), question.IsGraded ? status.ToString() : "", earned);
                 }
             }
             foreach (string group in Groups)

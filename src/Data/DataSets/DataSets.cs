@@ -41,10 +41,10 @@ namespace Lorvator.Data.DataSets
         public ResultsDataSet() : base("ResultsDataSet")
         {
             AddTable("Class", "ActivityName", "Participants:int", "LoggedIn:int", "Questions:int");
-            AddTable("Participant", "ParticipantID", "Name", "FirstName", "LastName", "Group", "LoggedIn:bool", "LoginTime");
+            AddTable("Participant", "ParticipantID", "Name", "FirstName", "LastName", "Group", "LoggedIn:bool", "LoginTime", "Points:int", "PossiblePoints:int", "Percent:int");
             AddTable("Groups", "Name", "Participants:int");
             AddTable("Question", "Number", "Text", "Type", "Answer", "Points:int");
-            AddTable("Answers", "ParticipantID", "Name", "Question", "Answer", "ResponseTime");
+            AddTable("Answers", "ParticipantID", "Name", "Question", "Answer", "ResponseTime", "Status", "Points:int");
             AddTable("Activity", "ActivityName", "Questions:int", "Participants:int", "AveragePercent:int");
         }
     }
