@@ -162,6 +162,32 @@ namespace Lorvator.Data.DataSets
     }
 
     /// <summary>
+    /// A row about one standard of a standards file, whose text the viewer fills in.
+    /// </summary>
+    public class StandardRow : DataRow
+    {
+        protected StandardRow(DataRowBuilder builder) : base(builder)
+        {
+        }
+
+        public string StandardsFile
+        {
+            get { return (string)this["StandardsFile"]; }
+        }
+
+        public string StandardID
+        {
+            get { return (string)this["StandardID"]; }
+        }
+
+        public string StandardText
+        {
+            get { return this["StandardText"] as string; }
+            set { this["StandardText"] = value; }
+        }
+    }
+
+    /// <summary>
     /// How well the class mastered each standard.
     /// </summary>
     public class StandardsDataSet : ReportDataSet
@@ -173,26 +199,10 @@ namespace Lorvator.Data.DataSets
             Standards = AddTable(new TypedTable<StandardsRow>("Standards"), "StandardsFile", "StandardID", "StandardText", "Questions:int", "Responses:int", "Correct:int", "Mastery:int");
         }
 
-        public class StandardsRow : DataRow
+        public class StandardsRow : StandardRow
         {
             public StandardsRow(DataRowBuilder builder) : base(builder)
             {
-            }
-
-            public string StandardsFile
-            {
-                get { return (string)this["StandardsFile"]; }
-            }
-
-            public string StandardID
-            {
-                get { return (string)this["StandardID"]; }
-            }
-
-            public string StandardText
-            {
-                get { return this["StandardText"] as string; }
-                set { this["StandardText"] = value; }
             }
         }
     }
@@ -209,26 +219,10 @@ namespace Lorvator.Data.DataSets
             ParticipantStandards = AddTable(new TypedTable<ParticipantStandardsRow>("ParticipantStandards"), "ParticipantID", "Name", "StandardsFile", "StandardID", "StandardText", "Questions:int", "Correct:int", "Mastery:int");
         }
 
-        public class ParticipantStandardsRow : DataRow
+        public class ParticipantStandardsRow : StandardRow
         {
             public ParticipantStandardsRow(DataRowBuilder builder) : base(builder)
             {
-            }
-
-            public string StandardsFile
-            {
-                get { return (string)this["StandardsFile"]; }
-            }
-
-            public string StandardID
-            {
-                get { return (string)this["StandardID"]; }
-            }
-
-            public string StandardText
-            {
-                get { return this["StandardText"] as string; }
-                set { this["StandardText"] = value; }
             }
         }
     }
