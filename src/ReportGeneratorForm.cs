@@ -417,7 +417,7 @@ namespace Lorvator.Reporting
                     participantlist.SaveResultsAsCSV(fileame, participantlist.Questions, participantlist.SpontaneousQuestions, globalPoints);
                     // The CSV opens in whatever application the shell associates with that
                     // extension.
-                    Process.Start(fileame);
+                    Lorvator.Shared.Shell.Open(fileame);
                     return;
                 }
                 else

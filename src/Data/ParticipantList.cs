@@ -355,7 +355,7 @@ namespace Lorvator.Data
             element.SetAttribute("InputNumber", question.InputNumber.ToString());
             AddElement(element, "Text").InnerText = question.Text;
             AddElement(element, "Answer").InnerText = question.Answer;
-            if (question.AdvancedAnswer != null)
+            if (question.AdvancedAnswer != question.Answer)
                 AddElement(element, "AdvancedAnswer").InnerText = question.AdvancedAnswer;
             if (question.Synaptiqs != null)
             {

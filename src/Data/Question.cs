@@ -56,10 +56,17 @@ namespace Lorvator.Data
         /// </summary>
         public string Answer { get; set; } = "";
 
+        private string advancedAnswer;
+
         /// <summary>
-        /// The key in its display form where it differs from Answer, e.g. an equation; else null.
+        /// The key as it is shown, e.g. an equation in its printed form; Answer unless the results
+        /// file gives another.
         /// </summary>
-        public string AdvancedAnswer { get; set; }
+        public string AdvancedAnswer
+        {
+            get { return advancedAnswer ?? Answer; }
+            set { advancedAnswer = value; }
+        }
 
         public int SlideNumber { get; set; }
         public int InputNumber { get; set; }

@@ -183,8 +183,7 @@ namespace Lorvator.Reporting.PDFReports
                 {
                     if (question.HasImage)
                     {
-                        // The name is Slide<SlideNumber>.jpg. The lookup below builds
-                        // Slide<n>.JPG, which matches because Windows file names ignore case.
+                        // The name is Slide<SlideNumber>.jpg, as the lookup below builds it.
                         string slideFile = Path.Combine(flashpath.RootLorvatorTempFlashScreenshots, "Slide" + question.SlideNumber + ".jpg");
                         question.Image.Save(slideFile, System.Drawing.Imaging.ImageFormat.Jpeg);
                     }
@@ -297,7 +296,7 @@ namespace Lorvator.Reporting.PDFReports
 
                         if (fa[x][i].SlideNumber != "0")
                         {
-                            imgname = "Slide" + fa[x][i].SlideNumber + ".JPG";
+                            imgname = "Slide" + fa[x][i].SlideNumber + ".jpg";
                         }
                         else
                         {
@@ -502,13 +501,13 @@ namespace Lorvator.Reporting.PDFReports
                                 // with no footer.
                                 gfx.DrawString("Lorvator | " + SharedLocalizer.GetStringID(35) + " | " + quizname + " | " + fa[x][1].Name, smallfont, PdfSharp.Drawing.XBrushes.LightGray, 20, 825);
                                 // pdf.PageCount is the running count across the whole combined
-                                // document, not per participant. A count of exactly 9 falls to the
-                                // last branch, x = 569.
-                                if (pdf.PageCount < 9)
+                                // document, not per participant. Counts of one digit are drawn at
+                                // x = 575, two digits at 572, more at 569.
+                                if (pdf.PageCount < 10)
                                 {
                                     gfx.DrawString(pdf.PageCount.ToString(), smallfont, PdfSharp.Drawing.XBrushes.LightGray, 575, 825);
                                 }
-                                else if (pdf.PageCount > 9 && pdf.PageCount < 99)
+                                else if (pdf.PageCount > 9 && pdf.PageCount < 100)
                                 {
                                     gfx.DrawString(pdf.PageCount.ToString(), smallfont, PdfSharp.Drawing.XBrushes.LightGray, 572, 825);
                                 }
@@ -569,7 +568,7 @@ namespace Lorvator.Reporting.PDFReports
                 if(chkSeparate.Checked)
                 {
                     pdf.Save(flashpath.RootLorvatorTemp + @"\PDF\" + fa[x][1].Name + ".pdf");
-                    System.Diagnostics.Process.Start(flashpath.RootLorvatorTemp + @"\PDF\");
+                    Shell.Open(flashpath.RootLorvatorTemp + @"\PDF\");
                     Close();
                 }
             }
@@ -582,7 +581,7 @@ namespace Lorvator.Reporting.PDFReports
                     // If saving to the temp folder fails, for example because the file is open in
                     // a viewer, the user is asked for another location.
                     pdf.Save(flashpath.RootLorvatorTemp + @"\Lorvator " + SharedLocalizer.GetStringID(35) + ".pdf");
-                    System.Diagnostics.Process.Start(flashpath.RootLorvatorTemp + @"\Lorvator " + SharedLocalizer.GetStringID(35) + ".pdf");
+                    Shell.Open(flashpath.RootLorvatorTemp + @"\Lorvator " + SharedLocalizer.GetStringID(35) + ".pdf");
                 }
                 catch
                 {
@@ -592,7 +591,7 @@ namespace Lorvator.Reporting.PDFReports
                     if (sfd.ShowDialog() == DialogResult.OK)
                     {
                         pdf.Save(sfd.FileName);
-                        System.Diagnostics.Process.Start(sfd.FileName);
+                        Shell.Open(sfd.FileName);
                     }
                 }
                 Close();
