@@ -13,7 +13,7 @@ namespace Lorvator.ActionPoint
         /// </summary>
         public static string AssemblyDirectory
         {
-            get { return Path.GetDirectoryName(typeof(ActionPoint).Assembly.Location); }
+            get { return Lorvator.Data.Data.AssemblyDirectory; }
         }
 
         /// <summary>

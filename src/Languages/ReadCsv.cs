@@ -83,9 +83,7 @@ namespace Lorvator.Languages
         /// </summary>
         static string LanguagesFolder()
         {
-            string location = typeof(ReadCsv).Assembly.Location;
-            string folder = string.IsNullOrEmpty(location) ? AppDomain.CurrentDomain.BaseDirectory : Path.GetDirectoryName(location);
-            return Path.Combine(folder, "Languages");
+            return Path.Combine(Lorvator.Data.Data.AssemblyDirectory, "Languages");
         }
     }
 }

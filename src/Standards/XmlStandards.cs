@@ -11,11 +11,7 @@ namespace Lorvator.Standards
         /// <summary>The Standards folder beside the program's assembly.</summary>
         internal static string StandardsDirectory
         {
-            get
-            {
-                string assemblyDirectory = Path.GetDirectoryName(typeof(XmlStandards).Assembly.Location);
-                return Path.Combine(assemblyDirectory, "Standards");
-            }
+            get { return Path.Combine(Lorvator.Data.Data.AssemblyDirectory, "Standards"); }
         }
 
         /// <summary>

@@ -30,9 +30,8 @@ namespace Lorvator.Utility
             ConnectSettings settings = new ConnectSettings();
             try
             {
-                string directory = Path.GetDirectoryName(typeof(ConnectSettings).Assembly.Location);
                 XmlDocument document = new XmlDocument();
-                document.Load(Path.Combine(directory, "ConnectSettings.xml"));
+                document.Load(Path.Combine(Lorvator.Data.Data.AssemblyDirectory, "ConnectSettings.xml"));
 
                 XmlNode state = document.SelectSingleNode("/ConnectSettings/State");
                 if (state != null)
