@@ -488,9 +488,9 @@ namespace Lorvator.Reporting
 			}
 			catch (Exception ex)
 			{
-				// Any failure in the dialog, export or print is only traced, so the user sees no
-				// message from this handler.
+				// Any failure in the dialog, export or print is traced and shown to the user.
 				Trace.WriteLine(ex.ToString());
+				System.Windows.Forms.MessageBox.Show("Could not print the document: " + ex.Message, "Print Error");
 			}
 		}
 
@@ -522,12 +522,12 @@ namespace Lorvator.Reporting
             string deviceInfo =
             "<DeviceInfo>" +
             "  <OutputFormat>EMF</OutputFormat>" +
-            "  <PageWidth>" + ((float)(reportPageSettings.PaperSize.Width / 100.0)).ToString() + "in</PageWidth>" +
-            "  <PageHeight>" + ((float)(reportPageSettings.PaperSize.Height / 100.0)).ToString() + "in</PageHeight>" +
-            "  <MarginTop>" + ((float)(reportPageSettings.Margins.Top / 100.0)).ToString() + "in</MarginTop>" +
-            "  <MarginLeft>" + ((float)(reportPageSettings.Margins.Left / 100.0)).ToString() + "in</MarginLeft>" +
-            "  <MarginRight>" + ((float)(reportPageSettings.Margins.Right / 100.0)).ToString() + "in</MarginRight>" +
-            "  <MarginBottom>" + ((float)(reportPageSettings.Margins.Bottom / 100.0)).ToString() + "in</MarginBottom>" +
+            "  <PageWidth>" + ((float)(reportPageSettings.PaperSize.Width / 100.0)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "in</PageWidth>" +
+            "  <PageHeight>" + ((float)(reportPageSettings.PaperSize.Height / 100.0)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "in</PageHeight>" +
+            "  <MarginTop>" + ((float)(reportPageSettings.Margins.Top / 100.0)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "in</MarginTop>" +
+            "  <MarginLeft>" + ((float)(reportPageSettings.Margins.Left / 100.0)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "in</MarginLeft>" +
+            "  <MarginRight>" + ((float)(reportPageSettings.Margins.Right / 100.0)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "in</MarginRight>" +
+            "  <MarginBottom>" + ((float)(reportPageSettings.Margins.Bottom / 100.0)).ToString(System.Globalization.CultureInfo.InvariantCulture) + "in</MarginBottom>" +
             "</DeviceInfo>";
 
 			// A new list each time drops the pages of any earlier export before rendering again.
@@ -583,6 +583,7 @@ namespace Lorvator.Reporting
 			// and the printer's hard margins are ignored.
 			Metafile pageImage = new Metafile(m_streams[m_currentPageIndex]);
 			ev.Graphics.DrawImage(pageImage, ev.PageBounds);
+			pageImage.Dispose();
 
 			m_currentPageIndex++;
 			// Printing stops after the last stored page, e.g. with 3 streams the third event sets

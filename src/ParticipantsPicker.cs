@@ -62,6 +62,7 @@ namespace Lorvator.Reporting
 			//
 
 			InitializeComponent();
+			this.participantList = participantList;
 			this.participantTree.BuildTree(participantList);
 			Localize();
 		}

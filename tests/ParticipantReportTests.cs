@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -22,8 +23,10 @@ namespace Lorvator.Reporting.Tests
         [Fact]
         public void ThePickerReturnsTheTickedParticipants()
         {
-            using (ParticipantsPicker picker = new ParticipantsPicker(ClassList()))
+            ParticipantList list = ClassList();
+            using (ParticipantsPicker picker = new ParticipantsPicker(list))
             {
+                Assert.Same(list, picker.ParticipantList);
                 picker.Show();
                 TreeView tree = picker.Controls.Find("participantTree", true)[0].Controls.OfType<TreeView>().Single();
                 Assert.Equal(new[] { "Ada Lovelace", "Alan Turing", "Grace Hopper" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -67,13 +70,23 @@ namespace Lorvator.Reporting.Tests
             Func<int> printed = () => Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Length : 0;
             int before = printed();
 
-            using (MSReportViewer viewer = new MSReportViewer())
+            // The page sizes reach the renderer with a decimal point under a culture with a decimal comma.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
             {
-                viewer.Report = Reports.LorvatorParticipantComparisonReport;
-                viewer.ParticipantList = ClassList();
-                viewer.ParticipantID = "P2";
-                viewer.Show();
-                viewer.PrintReport(settings);
+                using (MSReportViewer viewer = new MSReportViewer())
+                {
+                    viewer.Report = Reports.LorvatorParticipantComparisonReport;
+                    viewer.ParticipantList = ClassList();
+                    viewer.ParticipantID = "P2";
+                    viewer.Show();
+                    viewer.PrintReport(settings);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
 
             for (int i = 0; i < 40 && printed() == before; i++)

@@ -117,7 +117,7 @@ namespace Lorvator.Reporting.ExcelReports
                 XmlNode SynNode = anode.SelectSingleNode("descendant::Synaptiqs");
                 // More than two attributes is taken to mean Subject, Topic and Lesson are present;
                 // the code then reads them by name, which throws if one of those three is missing.
-                if (SynNode.Attributes.Count > 2)
+                if (SynNode != null && SynNode.Attributes.Count > 2)
                 {
                     IEnumerable<LessonList> results = from lesson in lessonlist.Cast<LessonList>()
                                                       where lesson.SubjectName == SynNode.Attributes["Subject"].Value.ToString()

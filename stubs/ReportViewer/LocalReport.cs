@@ -108,7 +108,7 @@ namespace Microsoft.Reporting.WinForms
         /// <summary>
         /// Only the "Image" format: writes one blank EMF page (header and end records) through
         /// <paramref name="createStream"/>, sized from the PageWidth and PageHeight of
-        /// <paramref name="deviceInfo"/>, else from the layout.
+        /// <paramref name="deviceInfo"/> (numbers with a decimal point; any other text throws), else from the layout.
         /// </summary>
         public void Render(string format, string deviceInfo, CreateStreamCallback createStream, out Warning[] warnings)
         {
@@ -224,7 +224,12 @@ namespace Microsoft.Reporting.WinForms
             {
                 if (node.NodeType == XmlNodeType.Element && node.LocalName == name)
                 {
-                    return ReportLayout.ParseSize(node.InnerText, fallback);
+                    int size = ReportLayout.ParseSize(node.InnerText, -1);
+                    if (size < 0)
+                    {
+                        throw new ArgumentException("The device info " + name + " '" + node.InnerText + "' is not a size.", "deviceInfo");
+                    }
+                    return size;
                 }
             }
             return fallback;
@@ -318,9 +323,7 @@ namespace Microsoft.Reporting.WinForms
             }
             string number = text.Substring(0, text.Length - 2).Trim();
             double value;
-            // The program writes device info sizes with the current culture, e.g. "8,5in".
-            if (!double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out value)
-                && !double.TryParse(number, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
+            if (!double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
             {
                 return fallback;
             }
