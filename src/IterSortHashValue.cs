@@ -58,7 +58,7 @@ namespace Lorvator.Reporting
             public bool MoveNext()
             {
                 currentItem ++;
-                if( currentItem == items.Count )
+                if( currentItem >= items.Count )
                 {
                     return false;
                 }

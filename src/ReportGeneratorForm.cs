@@ -477,6 +477,7 @@ namespace Lorvator.Reporting
                             // in-process with the same two arguments, report path first.
                             Lorvator.Flash.Graph.Reporting.frmReportWeb frm = new Lorvator.Flash.Graph.Reporting.frmReportWeb(new string[] { reportPath, Filename });
                             frm.ShowDialog();
+                            frm.Dispose();
                         }
                     }
                     catch (Exception ex)
@@ -491,6 +492,7 @@ namespace Lorvator.Reporting
                     // answers saved above.
                     PDFReports.ansreport answer = new PDFReports.ansreport(Filename);
                     answer.ShowDialog();
+                    answer.Dispose();
                     return;            
                 }
             }
@@ -510,6 +512,7 @@ namespace Lorvator.Reporting
                 viewer.Report = this.Report;
                 viewer.ParticipantList = list; 
                 viewer.ShowDialog();
+                viewer.Dispose();
             }
         }
         private void GenerateParticipantReports()

@@ -117,17 +117,17 @@ namespace Lorvator.Reporting.PDFReports
                 }
             }
 
-            // In separate mode fa still holds the last checked participant here. That participant
-            // is passed to generatePDF a second time. When nothing is checked, fa is empty in
-            // either mode and only the message is shown.
+            // In separate mode fa still holds the last checked participant here, whose PDF is
+            // already saved. When nothing is checked, fa is empty in either mode and only the
+            // message is shown.
             if (fa.Count == 0)
             {
                 MessageBox.Show(SharedLocalizer.GetStringID(514));
                 return;
             }
-            // In combined mode every checked participant goes into one document. In separate mode
-            // this is reached only when none was checked or none was generated.
-            this.generatePDF(fa);
+            // In combined mode every checked participant goes into one document.
+            if (!this.chkSeparate.Checked)
+                this.generatePDF(fa);
         }
 
         private void generatePDF(List<FlashGraphsAnswer[]> fa)
@@ -204,15 +204,20 @@ namespace Lorvator.Reporting.PDFReports
                 Bitmap bmp = Image.FromStream(imgStrm) as Bitmap;  //convert to Bitmap to enable transparrancy
                 bmp.MakeTransparent();
                 imgfile = ToXImage(bmp);
+                bmp.Dispose();
+                imgStrm.Close();
 
                 imgStrm = this.GetType().Assembly.GetManifestResourceStream("Lorvator.Reporting.Resources.cross.png");
                 bmp = Image.FromStream(imgStrm) as Bitmap;  //convert to Bitmap to enable transparrancy
                 bmp.MakeTransparent();
                 wrongImg = ToXImage(bmp);
+                bmp.Dispose();
+                imgStrm.Close();
 
                 imgStrm = this.GetType().Assembly.GetManifestResourceStream("Lorvator.Reporting.Resources.Qlogo.png");
                 Bitmap bmpQW = Image.FromStream(imgStrm) as Bitmap;
                 Qlogo = ToXImage(bmpQW);
+                bmpQW.Dispose();
                 imgStrm.Close();
             }
             catch (Exception)
@@ -313,6 +318,10 @@ namespace Lorvator.Reporting.PDFReports
                         }
                         if (File.Exists(flashpath.RootLorvatorTempFlashScreenshots + @"\" + imgname))
                         {
+                            if (drawimg != null)
+                            {
+                                drawimg.Dispose();
+                            }
                             drawimg = PdfSharp.Drawing.XImage.FromFile(flashpath.RootLorvatorTempFlashScreenshots + @"\" + imgname);
                         }
 
@@ -567,7 +576,13 @@ namespace Lorvator.Reporting.PDFReports
                 bonus = 0;
                 if(chkSeparate.Checked)
                 {
-                    pdf.Save(flashpath.RootLorvatorTemp + @"\PDF\" + fa[x][1].Name + ".pdf");
+                    // The name loses the characters a file name can't hold; a name already saved in
+                    // this run gets a number, e.g. "Ada Lovelace (2).pdf".
+                    string pdfName = flashpath.RootLorvatorTemp + @"\PDF\" + string.Join("_", fa[x][1].Name.Split(Path.GetInvalidFileNameChars()));
+                    string pdfFile = pdfName + ".pdf";
+                    for (int n = 2; File.Exists(pdfFile); n++)
+                        pdfFile = pdfName + " (" + n + ").pdf";
+                    pdf.Save(pdfFile);
                     Shell.Open(flashpath.RootLorvatorTemp + @"\PDF\");
                     Close();
                 }
