@@ -31,10 +31,10 @@ namespace Lorvator.Reporting.Tests
 
                 FlashGraphsAnswer[] ada = (FlashGraphsAnswer[])all.Nodes[0].Tag;
                 // Right, partly right (A of A,C: 1 of 2 points), wrong.
-                Assert.Equal(new[] { "True 1", "True 1", "False 0" }, ada.Skip(1).Take(3).Select(a => a.Correct + " " + a.Points_Current));
+                Assert.Equal(new[] { "True 1", "True 1", "False 0" }, ada.Skip(1).Take(3).Select(a => a.Correct + " " + a.PointsEarned));
                 Assert.Equal("1234", ada[1].ResponseTime);
                 Assert.Equal("", ada[10].ResponseTime);
-                Assert.Equal("3\u00d7x", ada[5].Responsed);
+                Assert.Equal("3\u00d7x", ada[5].Response);
                 Assert.Equal(new[] { "false", "true" }, new[] { ada[10].IsSpontaneousQuestion, ada[11].IsSpontaneousQuestion });
             }
         }

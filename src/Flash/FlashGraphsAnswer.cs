@@ -17,14 +17,14 @@ namespace Lorvator.Flash.Graph.Reporting
         /// </summary>
         public string IsSpontaneousQuestion;
         public string CorrectAnswer;
-        public string Responsed;
+        public string Response;
 
         /// <summary>
         /// Milliseconds, or "" without an answer.
         /// </summary>
         public string ResponseTime;
         public string QuestionPoints;
-        public string Points_Current;
+        public string PointsEarned;
         public bool Correct;
     }
 }

@@ -18,7 +18,7 @@ namespace Lorvator.Reporting.PDFReports
             this.treeView1 = new System.Windows.Forms.TreeView();
             this.btnGenerate = new System.Windows.Forms.Button();
             this.chkSeparate = new System.Windows.Forms.CheckBox();
-            this.txtinstructions = new System.Windows.Forms.Label();
+            this.lblInstructions = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // treeView1
@@ -55,14 +55,14 @@ namespace Lorvator.Reporting.PDFReports
             this.chkSeparate.Text = "Generate Separate Report for each participant";
             this.chkSeparate.UseVisualStyleBackColor = true;
             // 
-            // txtinstructions
+            // lblInstructions
             // 
-            this.txtinstructions.AutoSize = true;
-            this.txtinstructions.Location = new System.Drawing.Point(33, 13);
-            this.txtinstructions.Name = "txtinstructions";
-            this.txtinstructions.Size = new System.Drawing.Size(217, 13);
-            this.txtinstructions.TabIndex = 3;
-            this.txtinstructions.Text = "Please select the participant(s) for the report:";
+            this.lblInstructions.AutoSize = true;
+            this.lblInstructions.Location = new System.Drawing.Point(33, 13);
+            this.lblInstructions.Name = "lblInstructions";
+            this.lblInstructions.Size = new System.Drawing.Size(217, 13);
+            this.lblInstructions.TabIndex = 3;
+            this.lblInstructions.Text = "Please select the participant(s) for the report:";
             // 
             // ansreport
             // 
@@ -70,7 +70,7 @@ namespace Lorvator.Reporting.PDFReports
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(394, 350);
-            this.Controls.Add(this.txtinstructions);
+            this.Controls.Add(this.lblInstructions);
             this.Controls.Add(this.chkSeparate);
             this.Controls.Add(this.btnGenerate);
             this.Controls.Add(this.treeView1);
@@ -89,6 +89,6 @@ namespace Lorvator.Reporting.PDFReports
         private System.Windows.Forms.TreeView treeView1;
         private System.Windows.Forms.Button btnGenerate;
         private System.Windows.Forms.CheckBox chkSeparate;
-        private System.Windows.Forms.Label txtinstructions;
+        private System.Windows.Forms.Label lblInstructions;
     }
 }

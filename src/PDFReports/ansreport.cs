@@ -48,8 +48,8 @@ namespace Lorvator.Reporting.PDFReports
         {
             FileInfo fileinfo = new FileInfo(Filename);
             quizname = fileinfo.Name;
-            txtinstructions.Text = SharedLocalizer.GetStringID(512);
-            btnGenerate.Text = SharedLocalizer.GetStringID(115);
+            lblInstructions.Text = SharedLocalizer.GetStringID(512);
+            btnGenerate.Text = SharedLocalizer[Languages.Strings.Label.Generate];
             chkSeparate.Text = SharedLocalizer.GetStringID(519);
             try
             {
@@ -139,12 +139,12 @@ namespace Lorvator.Reporting.PDFReports
             fProgress.Show();
 
             FlashPath flashpath = new FlashPath();
-            string spintaneousSlide = Path.Combine(flashpath.RootLorvatorTempFlashScreenshots, "spontaneous.jpg");
+            string spontaneousSlide = Path.Combine(flashpath.RootLorvatorTempFlashScreenshots, "spontaneous.jpg");
 
             //Safeguard to make sure the neccessary "missing" spontaneous.jpg file is there.
             //if it isn't, then copy it from the assembly, at this point we know the Data resources are available
             //hopefull the one in the Temp directory will override the one from the resource at all times.
-            if (!File.Exists(spintaneousSlide))
+            if (!File.Exists(spontaneousSlide))
             {
                 try
                 {
@@ -152,7 +152,7 @@ namespace Lorvator.Reporting.PDFReports
                     Assembly qData = Assembly.LoadFile(Path.Combine(Lorvator.ActionPoint.ActionPoint.AssemblyDirectory, "Lorvator.Data.dll"));
                     Stream imgStrm = qData.GetManifestResourceStream("Lorvator.Data.Resources.spontaneous.jpg");
                     Image spontImage = Image.FromStream(imgStrm);
-                    spontImage.Save(spintaneousSlide, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    spontImage.Save(spontaneousSlide, System.Drawing.Imaging.ImageFormat.Jpeg);
                 }
                 catch
                 {
@@ -163,7 +163,7 @@ namespace Lorvator.Reporting.PDFReports
                         if (stream != null)
                         {
                             Image image = Image.FromStream(stream);
-                            image.Save(spintaneousSlide, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            image.Save(spontaneousSlide, System.Drawing.Imaging.ImageFormat.Jpeg);
                         }
                     }
                     catch { }
@@ -192,9 +192,9 @@ namespace Lorvator.Reporting.PDFReports
 
             // These 1x1 bitmaps stand in when a resource fails to load, so drawing the tick, cross
             // or logo still has an image to use.
-            PdfSharp.Drawing.XImage imgfile = ToXImage(new Bitmap(1, 1)); //dummy
-            PdfSharp.Drawing.XImage Qlogo = ToXImage(new Bitmap(1, 1)); //dummy
-            PdfSharp.Drawing.XImage wrongImg = ToXImage(new Bitmap(1, 1)); //dummy
+            PdfSharp.Drawing.XImage tickImage = ToXImage(new Bitmap(1, 1)); //dummy
+            PdfSharp.Drawing.XImage logoImage = ToXImage(new Bitmap(1, 1)); //dummy
+            PdfSharp.Drawing.XImage crossImage = ToXImage(new Bitmap(1, 1)); //dummy
 
             try
             {
@@ -203,21 +203,21 @@ namespace Lorvator.Reporting.PDFReports
                 // transparent color.
                 Bitmap bmp = Image.FromStream(imgStrm) as Bitmap;  //convert to Bitmap to enable transparrancy
                 bmp.MakeTransparent();
-                imgfile = ToXImage(bmp);
+                tickImage = ToXImage(bmp);
                 bmp.Dispose();
                 imgStrm.Close();
 
                 imgStrm = this.GetType().Assembly.GetManifestResourceStream("Lorvator.Reporting.Resources.cross.png");
                 bmp = Image.FromStream(imgStrm) as Bitmap;  //convert to Bitmap to enable transparrancy
                 bmp.MakeTransparent();
-                wrongImg = ToXImage(bmp);
+                crossImage = ToXImage(bmp);
                 bmp.Dispose();
                 imgStrm.Close();
 
                 imgStrm = this.GetType().Assembly.GetManifestResourceStream("Lorvator.Reporting.Resources.Qlogo.png");
-                Bitmap bmpQW = Image.FromStream(imgStrm) as Bitmap;
-                Qlogo = ToXImage(bmpQW);
-                bmpQW.Dispose();
+                Bitmap logoBitmap = Image.FromStream(imgStrm) as Bitmap;
+                logoImage = ToXImage(logoBitmap);
+                logoBitmap.Dispose();
                 imgStrm.Close();
             }
             catch (Exception)
@@ -240,14 +240,14 @@ namespace Lorvator.Reporting.PDFReports
             PdfSharp.Drawing.XColor color1 = PdfSharp.Drawing.XColor.FromArgb(212, 224, 240);
             PdfSharp.Drawing.XColor color2 = PdfSharp.Drawing.XColor.FromArgb(253, 254, 254);
 
-            // yp is the points earned and pend is the points possible for the current participant.
-            // bonus numbers the non-spontaneous questions. All three reset after each participant.
+            // The points earned and possible are those of the current participant, and
+            // regularQuestionNumber numbers the non-spontaneous questions. All three reset after each participant.
             int i = 0;
             int j = 0;
-            int pend = 0;
-            int yp = 0;
+            int pointsPossible = 0;
+            int pointsEarned = 0;
             int position = 0;
-            int bonus = 0;
+            int regularQuestionNumber = 0;
             for (int x = 0; x < fa.Count; x++)
             {
                 // fa[x][1] is used as the participant name. This needs at least one
@@ -262,8 +262,8 @@ namespace Lorvator.Reporting.PDFReports
 
                 PdfSharp.Drawing.XRect rect3 = new PdfSharp.Drawing.XRect(new PdfSharp.Drawing.XPoint(), gfx.PageSize);
                 rect3.Inflate(-10, -20);
-                gfx.DrawImage((PdfSharp.Drawing.XImage)Qlogo, 20, 10, 118, 20);
-                gfx.DrawString(fa[x][1].Name, new PdfSharp.Drawing.XFont("Verdana", 16, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Black, (PdfSharp.Drawing.XRect)rect3, PdfSharp.Drawing.XStringFormats.TopCenter);
+                gfx.DrawImage(logoImage, 20, 10, 118, 20);
+                gfx.DrawString(fa[x][1].Name, new PdfSharp.Drawing.XFont("Verdana", 16, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Black, rect3, PdfSharp.Drawing.XStringFormats.TopCenter);
 
                 for (i = 1; i <= numberofquestions; ++i)
                 {
@@ -271,7 +271,7 @@ namespace Lorvator.Reporting.PDFReports
                     PdfSharp.Drawing.XGraphics xgfx = PdfSharp.Drawing.XGraphics.FromForm(xform);
                     PdfSharp.Drawing.XLinearGradientBrush gbrush = new PdfSharp.Drawing.XLinearGradientBrush(rect, color1, color2, PdfSharp.Drawing.XLinearGradientMode.Vertical);
                     
-                    xgfx.DrawRoundedRectangle(pen, (PdfSharp.Drawing.XBrush)gbrush, rect, new PdfSharp.Drawing.XSize((double)imagesize, (double)imagesize));
+                    xgfx.DrawRoundedRectangle(pen, gbrush, rect, new PdfSharp.Drawing.XSize(imagesize, imagesize));
                     
 
                     xgfx.DrawString(" ", new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Blue, 20, 13, PdfSharp.Drawing.XStringFormats.TopLeft);
@@ -288,9 +288,9 @@ namespace Lorvator.Reporting.PDFReports
                         else
                         {
                             // Non-spontaneous questions are numbered in their own sequence by
-                            // bonus, not by QuestionNumber.
-                            ++bonus;
-                            xgfx.DrawString(SharedLocalizer.GetStringID(516) + " " + bonus, new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Bold, options), PdfSharp.Drawing.XBrushes.Black, 25, 14, PdfSharp.Drawing.XStringFormats.TopLeft);
+                            // regularQuestionNumber, not by QuestionNumber.
+                            ++regularQuestionNumber;
+                            xgfx.DrawString(SharedLocalizer.GetStringID(516) + " " + regularQuestionNumber, new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Bold, options), PdfSharp.Drawing.XBrushes.Black, 25, 14, PdfSharp.Drawing.XStringFormats.TopLeft);
                         }
 
                         
@@ -331,7 +331,7 @@ namespace Lorvator.Reporting.PDFReports
                         }
                         else
                         {
-                            xgfx.DrawImage((PdfSharp.Drawing.XImage)drawimg, 20, 32, 140, 105);
+                            xgfx.DrawImage(drawimg, 20, 32, 140, 105);
                         }
                         // Each XImage from file is disposed after drawing, so the file is not held
                         // open while later questions load it again.
@@ -410,7 +410,7 @@ namespace Lorvator.Reporting.PDFReports
                         
                         
 
-                        string ans = SharedLocalizer.GetStringID(517) + ": " + fa[x][i].Responsed;
+                        string ans = SharedLocalizer.GetStringID(517) + ": " + fa[x][i].Response;
                         string ans1 = "";
                         string ans2 = "";
                         if (ans.Length >= 31)
@@ -436,38 +436,38 @@ namespace Lorvator.Reporting.PDFReports
                         }
                         else
                         {
-                            xgfx.DrawString(SharedLocalizer.GetStringID(517) + ": " + fa[x][i].Responsed, smallfont, PdfSharp.Drawing.XBrushes.Black, 20, 162, PdfSharp.Drawing.XStringFormats.TopLeft);
+                            xgfx.DrawString(SharedLocalizer.GetStringID(517) + ": " + fa[x][i].Response, smallfont, PdfSharp.Drawing.XBrushes.Black, 20, 162, PdfSharp.Drawing.XStringFormats.TopLeft);
                         }
 
 
                         xgfx.DrawString(SharedLocalizer.GetStringID(517) + ": ", smallfont, PdfSharp.Drawing.XBrushes.SteelBlue, 20, 162, PdfSharp.Drawing.XStringFormats.TopLeft);
 
                         string points = null;
-                        bool C = fa[x][i].Correct;
+                        bool correct = fa[x][i].Correct;
                         if (fa[x][i].CorrectAnswer.ToUpper() == SharedLocalizer.GetStringID(149).ToUpper() || fa[x][i].CorrectAnswer == "")
                         {
                             points = "-";
                         }
-                        else if (C == true)
+                        else if (correct == true)
                         {
-                            xgfx.DrawImage(imgfile, 150, 180, 20, 20);
-                            // Points_Current is earned points from CheckAnswer. For partially
+                            xgfx.DrawImage(tickImage, 150, 180, 20, 20);
+                            // PointsEarned comes from CheckAnswer. For partially
                             // correct answers Correct is also true, so their partial points are
                             // added here.
-                            points = fa[x][i].Points_Current;
+                            points = fa[x][i].PointsEarned;
                             int points1 = Convert.ToInt32(points);
-                            yp = yp + points1;
+                            pointsEarned = pointsEarned + points1;
                         }
-                        else if (C == false)
+                        else if (correct == false)
                         {
-                            xgfx.DrawImage(wrongImg, 150, 180, 20, 20);
+                            xgfx.DrawImage(crossImage, 150, 180, 20, 20);
                             points = "0";
                         }
                         // Possible points are added even for ungraded questions, so they count
                         // toward the total below.
                         if (fa[x][i].QuestionPoints != "")
                         {
-                            pend += Convert.ToInt32(fa[x][i].QuestionPoints);
+                            pointsPossible += Convert.ToInt32(fa[x][i].QuestionPoints);
                         }
                         if (answer == "-" && points == "-")
                         {
@@ -565,15 +565,15 @@ namespace Lorvator.Reporting.PDFReports
                 gfx.DrawLine(PdfSharp.Drawing.XPens.Black, 35, 760, 565, 760);
                 // The score line is skipped when no points are possible, which avoids dividing by
                 // zero. For example, 7 out of 9 shows as 77.78%.
-                if (pend != 0)
+                if (pointsPossible != 0)
                 {
-                    double percent = (Convert.ToDouble(yp) / Convert.ToDouble(pend)) * 100;
+                    double percent = (Convert.ToDouble(pointsEarned) / Convert.ToDouble(pointsPossible)) * 100;
                     percent = Math.Round(percent, 2);
-                    gfx.DrawString(SharedLocalizer.GetStringID(486) + " : " + yp + " / " + pend + "   (" + percent + "%)", new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Black, 400, 780, PdfSharp.Drawing.XStringFormats.TopLeft);
+                    gfx.DrawString(SharedLocalizer.GetStringID(486) + " : " + pointsEarned + " / " + pointsPossible + "   (" + percent + "%)", new PdfSharp.Drawing.XFont("Verdana", 10, PdfSharp.Drawing.XFontStyleEx.Regular, options), PdfSharp.Drawing.XBrushes.Black, 400, 780, PdfSharp.Drawing.XStringFormats.TopLeft);
                 }
-                yp = 0;
-                pend = 0;
-                bonus = 0;
+                pointsEarned = 0;
+                pointsPossible = 0;
+                regularQuestionNumber = 0;
                 if(chkSeparate.Checked)
                 {
                     // The name loses the characters a file name can't hold; a name already saved in
@@ -697,7 +697,7 @@ namespace Lorvator.Reporting.PDFReports
                             fglist[no].RemoteID = p.RemoteID.ToString();
                             try                         
                             {
-                                string cansaindain;
+                                string correctAnswer;
                                 // An InputNumber of 0 is replaced by QuestionID. This changes the
                                 // shared Question object, but it happens after InputNumber was
                                 // already copied above.
@@ -716,29 +716,29 @@ namespace Lorvator.Reporting.PDFReports
                                 }
 
                                 int points = 0;
-                                AnswerStatus actrue;
+                                AnswerStatus answerStatus;
                                 // A missing answer counts as Incorrect with 0 points, and its
                                 // response text and time stay empty.
                                 if (answer!=null) 
                                 {
-                                    actrue = question.CheckAnswer(answer.Text,out points);
+                                    answerStatus = question.CheckAnswer(answer.Text,out points);
                                 }else
-                                    actrue = AnswerStatus.Incorrect;
+                                    answerStatus = AnswerStatus.Incorrect;
 
                                 fglist[no].ResponseTime = "";
-                                fglist[no].Responsed = "";
+                                fglist[no].Response = "";
                                 if (answer != null)
                                 {
                                     fglist[no].ResponseTime = answer.ResponseTime.ToString();
-                                    fglist[no].Responsed = answer.Text.Trim();
+                                    fglist[no].Response = answer.Text.Trim();
                                 }
 
                                 if (question.AdvancedAnswer != null)
                                 {
-                                    cansaindain = question.AdvancedAnswer.ToString();
+                                    correctAnswer = question.AdvancedAnswer.ToString();
                                     // Removing "* " takes the marker prefix out of the advanced
                                     // answer's text before it is shown as the correct answer.
-                                    cansaindain = cansaindain.Replace(@"* ", "");
+                                    correctAnswer = correctAnswer.Replace(@"* ", "");
                                     switch (question.Type)
                                     {
                                         case QuestionType.MultipleChoice:
@@ -752,7 +752,7 @@ namespace Lorvator.Reporting.PDFReports
                                         case QuestionType.MatchMultipleChoice:
                                         case QuestionType.NumericResponse:
                                             if (answer != null)
-                                                fglist[no].Responsed = answer.Text.Trim().Replace(",", "");
+                                                fglist[no].Response = answer.Text.Trim().Replace(",", "");
                                             break;
                                         case QuestionType.SmartShapeFillInTheBlank:
                                         case QuestionType.SmartShapeTrueFalseMultipleChoice:
@@ -761,8 +761,8 @@ namespace Lorvator.Reporting.PDFReports
                                         case QuestionType.SmartShapeMatchMultipleChoice:
                                             // For smart-shape types the raw response is kept only
                                             // when correct. Otherwise it stays as first trimmed.
-                                            if (actrue == AnswerStatus.Correct && answer != null)
-                                                fglist[no].Responsed = answer.Text.Trim();
+                                            if (answerStatus == AnswerStatus.Correct && answer != null)
+                                                fglist[no].Response = answer.Text.Trim();
                                             break;
                                         case QuestionType.Poll:
                                         case QuestionType.BarGraphType:
@@ -772,19 +772,19 @@ namespace Lorvator.Reporting.PDFReports
                                             break;
                                         case QuestionType.Equation:
                                             if (answer != null)
-                                                fglist[no].Responsed = Equation.GetEquationString(answer.Text.Trim());
+                                                fglist[no].Response = Equation.GetEquationString(answer.Text.Trim());
                                             break;
                                     }                                    
 
                                     if (answer != null)
                                     {
-                                        switch (actrue)
+                                        switch (answerStatus)
                                         {
                                             case AnswerStatus.Correct:
                                                 fglist[no].Correct = true;
                                                 if (question.Type == QuestionType.Equation)
                                                 {
-                                                    fglist[no].Responsed = cansaindain;
+                                                    fglist[no].Response = correctAnswer;
                                                 }
                                                 break;
                                             case AnswerStatus.PartiallyCorrect:
@@ -798,8 +798,8 @@ namespace Lorvator.Reporting.PDFReports
                                 }
                                 else
                                 {
-                                    cansaindain = question.Answer;
-                                    switch (actrue)
+                                    correctAnswer = question.Answer;
+                                    switch (answerStatus)
                                     {
                                         case AnswerStatus.Correct:
                                             fglist[no].Correct = true;
@@ -809,9 +809,9 @@ namespace Lorvator.Reporting.PDFReports
                                             break;
                                     }
                                 }
-                                fglist[no].CorrectAnswer = cansaindain;
+                                fglist[no].CorrectAnswer = correctAnswer;
                                 fglist[no].QuestionPoints = question.Points.ToString();
-                                fglist[no].Points_Current = points.ToString();                                                              
+                                fglist[no].PointsEarned = points.ToString();                                                              
                             }
                             catch (Exception e)
                             {
