@@ -4,10 +4,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 using System.Xml;
 using IO=System.IO;
 using Lorvator.Data;
-using ns=Lorvator.Reporting;
-using Util = Lorvator.Utility;
 using System.Windows.Forms;
-using System.Threading;
 using System.Linq;
 using System.Reflection;
 namespace Lorvator.Reporting.ExcelReports
@@ -32,7 +29,6 @@ namespace Lorvator.Reporting.ExcelReports
         /// adds counts onto the first run's lessons.
         /// </summary>
         private List<LessonList> lessonlist = new List<LessonList>(1);
-        string sNONE = "";
         string filename = "";
         /// <summary>
         /// Next free sheet row; rows 1 and 2 hold the title and file name, so lesson blocks start
@@ -112,14 +108,14 @@ namespace Lorvator.Reporting.ExcelReports
             // Only participants with a LoginTime attribute are scored, so entries without one
             // never get a row.
             XmlNodeList participantnodelist = xmldoc.SelectNodes("descendant::Participant[@LoginTime]");
-            foreach (XmlNode anode in qnodelist)
+            foreach (XmlNode questionNode in qnodelist)
             {
-                XmlNode SynNode = anode.SelectSingleNode("descendant::Synaptiqs");
+                XmlNode SynNode = questionNode.SelectSingleNode("descendant::Synaptiqs");
                 // More than two attributes is taken to mean Subject, Topic and Lesson are present;
                 // the code then reads them by name, which throws if one of those three is missing.
                 if (SynNode != null && SynNode.Attributes.Count > 2)
                 {
-                    IEnumerable<LessonList> results = from lesson in lessonlist.Cast<LessonList>()
+                    IEnumerable<LessonList> results = from lesson in lessonlist
                                                       where lesson.SubjectName == SynNode.Attributes["Subject"].Value.ToString()
                                                       && lesson.TopicName == SynNode.Attributes["Topic"].Value.ToString()
                                                       && lesson.LessonName == SynNode.Attributes["Lesson"].Value.ToString()
@@ -144,20 +140,20 @@ namespace Lorvator.Reporting.ExcelReports
                 }
             }
 
-            foreach (XmlNode bnode in participantnodelist)
+            foreach (XmlNode participantNode in participantnodelist)
             {
-                XmlNode xpartid = bnode.SelectSingleNode("descendant::ParticipantID");
+                XmlNode xpartid = participantNode.SelectSingleNode("descendant::ParticipantID");
                 // Names are looked up under the XML-escaped "First Name" element first, then under
                 // FirstName; if neither exists, building a new entry throws.
-                XmlNode participantFirstName = bnode.SelectSingleNode("descendant::First_x0020_Name");
+                XmlNode participantFirstName = participantNode.SelectSingleNode("descendant::First_x0020_Name");
                 if (participantFirstName == null) {
-                    participantFirstName = bnode.SelectSingleNode("descendant::FirstName");
+                    participantFirstName = participantNode.SelectSingleNode("descendant::FirstName");
                 }
-                XmlNode participantLastName = bnode.SelectSingleNode("descendant::Last_x0020_Name");
+                XmlNode participantLastName = participantNode.SelectSingleNode("descendant::Last_x0020_Name");
                 if (participantLastName == null) {
-                    participantLastName = bnode.SelectSingleNode("descendant::LastName");
+                    participantLastName = participantNode.SelectSingleNode("descendant::LastName");
                 }
-                XmlNode partquestionsElement = bnode.SelectSingleNode("descendant::Questions");
+                XmlNode partquestionsElement = participantNode.SelectSingleNode("descendant::Questions");
                 XmlNodeList partquestionnodelist = partquestionsElement.SelectNodes("descendant::Question");
                 foreach (XmlNode partnode in partquestionnodelist)
                 {
@@ -169,7 +165,7 @@ namespace Lorvator.Reporting.ExcelReports
                     // rule the first pass uses, so every lesson found below was already counted.
                     if (SynaptiqsNode != null && SynaptiqsNode.Attributes.Count > 2)
                     {
-                        IEnumerable<LessonList> results = from lesson in lessonlist.Cast<LessonList>()
+                        IEnumerable<LessonList> results = from lesson in lessonlist
                                                           where lesson.SubjectName == SynaptiqsNode.Attributes["Subject"].Value.ToString()
                                                           && lesson.TopicName == SynaptiqsNode.Attributes["Topic"].Value.ToString()
                                                           && lesson.LessonName == SynaptiqsNode.Attributes["Lesson"].Value.ToString()
@@ -177,7 +173,7 @@ namespace Lorvator.Reporting.ExcelReports
                         if (results.Count() == 1)
                         {
                             LessonList l = results.First<LessonList>();
-                            IEnumerable<ParticipantSubList> results2 = from participantq in l.Participant.Cast<ParticipantSubList>()
+                            IEnumerable<ParticipantSubList> results2 = from participantq in l.Participant
                                                                        where participantq.ID.ToString() == xpartid.InnerText.ToString()
                                                                        select participantq;
 
@@ -272,8 +268,6 @@ namespace Lorvator.Reporting.ExcelReports
         /// </summary>
         private void draw_excel()
         {
-            Thread thrd = Thread.CurrentThread;
-            string str = thrd.CurrentCulture.ToString();
             Excel.Application xlApp = null;
             xlApp = new Excel.Application();
             xlApp.Visible = false;
@@ -317,7 +311,7 @@ namespace Lorvator.Reporting.ExcelReports
                         // Halves the question count on the assumption that pre and post have the
                         // same number of questions: with 10 questions and 4 correct pre answers, 4
                         // / (10/2) = 0.8, shown as "80 %".
-                        var pre = (double)lessonlist[y].Participant[p].PreScore / ((double)lessonlist[y].NumberOfQuestions / 2);
+                        var pre = lessonlist[y].Participant[p].PreScore / ((double)lessonlist[y].NumberOfQuestions / 2);
                         // Rounding to 3 places keeps the text at one decimal place, for example
                         // 0.667 becomes "66.7 %".
                         pre = Math.Round(pre, 3);
@@ -325,15 +319,15 @@ namespace Lorvator.Reporting.ExcelReports
                         // separator can vary between machines.
                         oSheet.Cells[rowcounter,4] =  (100 * pre).ToString() +" %";
                         sumPre = sumPre + pre;
-                        var post = (double)lessonlist[y].Participant[p].PostScore / ((double)lessonlist[y].NumberOfQuestions / 2);
+                        var post = lessonlist[y].Participant[p].PostScore / ((double)lessonlist[y].NumberOfQuestions / 2);
                         post = Math.Round(post, 3);
                         oSheet.Cells[rowcounter, 5] = (100 * post).ToString() + " %";
                         sumPost = sumPost + post;
-                        var Gain = post - pre;
+                        var gain = post - pre;
                         // Gain is a difference of fractions that is not rounded again, so it can
                         // print floating-point artefacts such as "10.000000000000002 %".
-                        oSheet.Cells[rowcounter, 6] = (100 * Gain) + " %";
-                        sumGain = sumGain + Gain;
+                        oSheet.Cells[rowcounter, 6] = (100 * gain) + " %";
+                        sumGain = sumGain + gain;
                         rowcounter++;
                 }
                 oSheet.Cells[rowcounter, 3] =("Average");
@@ -362,59 +356,59 @@ namespace Lorvator.Reporting.ExcelReports
         private void DrawHeaders()
         {
             oSheet.Cells[rowcounter, 2] = ("Participant ID");
-            Excel.Range SSSR = (Excel.Range)oSheet.Cells[rowcounter, 2];
-            SSSR.WrapText = false;
+            Excel.Range idHeader = (Excel.Range)oSheet.Cells[rowcounter, 2];
+            idHeader.WrapText = false;
 
-            SSSR.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SSSR.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SSSR.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SSSR.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SSSR.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-            SSSR.ColumnWidth = 15;
+            idHeader.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
+            idHeader.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
+            idHeader.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
+            idHeader.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
+            idHeader.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
+            idHeader.ColumnWidth = 15;
 
             oSheet.Cells[rowcounter, 3] = ("Name");
-            Excel.Range SSR = (Excel.Range)oSheet.Cells[rowcounter, 3];
-            SSR.Font.Bold = true;
-            SSR.WrapText = false;
-            SSR.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SSR.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SSR.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SSR.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SSR.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-            SSR.ColumnWidth = 17;
+            Excel.Range nameHeader = (Excel.Range)oSheet.Cells[rowcounter, 3];
+            nameHeader.Font.Bold = true;
+            nameHeader.WrapText = false;
+            nameHeader.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
+            nameHeader.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
+            nameHeader.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
+            nameHeader.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
+            nameHeader.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
+            nameHeader.ColumnWidth = 17;
 
             oSheet.Cells[rowcounter, 4] = ("Pre-Assessment");
-            Excel.Range SN = (Excel.Range)oSheet.Cells[rowcounter, 4];
-            SN.WrapText = true;
-            SN.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SN.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SN.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SN.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SN.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-            SN.ColumnWidth = 20;
+            Excel.Range preHeader = (Excel.Range)oSheet.Cells[rowcounter, 4];
+            preHeader.WrapText = true;
+            preHeader.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
+            preHeader.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
+            preHeader.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
+            preHeader.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
+            preHeader.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
+            preHeader.ColumnWidth = 20;
 
             oSheet.Cells[rowcounter, 5] = ("Post-Assessment");
-            Excel.Range NS = (Excel.Range)oSheet.Cells[rowcounter, 5];
-            NS.WrapText = true;
-            NS.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
-            NS.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
-            NS.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
-            NS.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
-            NS.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-            NS.EntireColumn.AutoFit();
+            Excel.Range postHeader = (Excel.Range)oSheet.Cells[rowcounter, 5];
+            postHeader.WrapText = true;
+            postHeader.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
+            postHeader.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
+            postHeader.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
+            postHeader.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
+            postHeader.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
+            postHeader.EntireColumn.AutoFit();
             // The fixed width set here overrides the AutoFit just before it.
-            NS.ColumnWidth = 20;
+            postHeader.ColumnWidth = 20;
 
             oSheet.Cells[rowcounter, 6] = ("Gain %");
-            Excel.Range SR = (Excel.Range)oSheet.Cells[rowcounter, 6];
-            SR.WrapText = false;
-            SR.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SR.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SR.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SR.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
-            SR.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-            SR.EntireColumn.AutoFit();
-            SR.ColumnWidth = 10;
+            Excel.Range gainHeader = (Excel.Range)oSheet.Cells[rowcounter, 6];
+            gainHeader.WrapText = false;
+            gainHeader.Borders[Excel.XlBordersIndex.xlEdgeTop].LineStyle = Excel.XlLineStyle.xlContinuous;
+            gainHeader.Borders[Excel.XlBordersIndex.xlEdgeBottom].LineStyle = Excel.XlLineStyle.xlContinuous;
+            gainHeader.Borders[Excel.XlBordersIndex.xlEdgeLeft].LineStyle = Excel.XlLineStyle.xlContinuous;
+            gainHeader.Borders[Excel.XlBordersIndex.xlEdgeRight].LineStyle = Excel.XlLineStyle.xlContinuous;
+            gainHeader.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
+            gainHeader.EntireColumn.AutoFit();
+            gainHeader.ColumnWidth = 10;
 
             // Bolds and shades the whole header row from B to F; the lowercase column letter is
             // accepted the same as "F".
