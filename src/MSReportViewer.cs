@@ -459,7 +459,7 @@ namespace Lorvator.Reporting
 				// to the printer chosen in the dialog instead.
 				e.Cancel = true;
 
-				PrintDialog PrintDialog1 = new PrintDialog();
+				PrintDialog printDialog = new PrintDialog();
 
 				//automatically switch to Extended Dialog when running on x64 platform
 				//because without this the report will print off the page
@@ -469,10 +469,10 @@ namespace Lorvator.Reporting
 				// dialog.
 				if (IntPtr.Size == 8 && runtimeVersion.Major < 4)
 				{
-					PrintDialog1.UseEXDialog = true;
+					printDialog.UseEXDialog = true;
 				}
 
-				DialogResult result = PrintDialog1.ShowDialog();
+				DialogResult result = printDialog.ShowDialog();
 
 				if (result == DialogResult.OK)
 				{
@@ -483,7 +483,7 @@ namespace Lorvator.Reporting
 					// The page index must go back to zero before each print, or PrintPage would
 					// start past the pages of the new export.
 					m_currentPageIndex = 0;
-					Print(PrintDialog1.PrinterSettings);
+					Print(printDialog.PrinterSettings);
 				}
 			}
 			catch (Exception ex)

@@ -72,7 +72,7 @@ namespace Lorvator.Reporting
 		public void Localize()
 		{
 			this.radLabelPrompt.Text = SharedLocalizer.GetStringID(512);
-			this.radButtonGenerate.Text = SharedLocalizer.GetStringID(115);
+			this.radButtonGenerate.Text = SharedLocalizer[Strings.Label.Generate];
 			// In English the caption is this fixed text. Either way it replaces the designer's
 			// "Print".
 			if (Languages.ReadCsv.IsEnglish)

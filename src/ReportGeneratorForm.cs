@@ -105,7 +105,7 @@ namespace Lorvator.Reporting
             radRadioButtonLorvatorParticipantGroupList.Text = ReadCsv.SharedLocalizer[Strings.Reporting.GroupListReport];
             radRadioButtonLorvatorParticipantList.Text = ReadCsv.SharedLocalizer[Strings.Reporting.ParticipantListReport];
             radRadioButtonLorvatorAttendance.Text = ReadCsv.SharedLocalizer[Strings.Reporting.AttendanceReportToolTip];
-            radRadioButtonLorvatorComparison.Text = ReadCsv.SharedLocalizer[Strings.Reporting.ParticipantComparrisonReport];
+            radRadioButtonLorvatorComparison.Text = ReadCsv.SharedLocalizer[Strings.Reporting.ParticipantComparisonReport];
 
             radRadioButtonLorvatorStandards.Text = ReadCsv.SharedLocalizer[Strings.Reporting.StandardsReport];
             radRadioButtonLorvatorStandardsMastery.Text = ReadCsv.SharedLocalizer[Strings.Reporting.StandardsMasteryReportToolTip];
@@ -254,10 +254,10 @@ namespace Lorvator.Reporting
             radRadioButtonLorvatorParticipantGroupList.Enabled = (list.Groups.Count != 0);
 
             XmlStandards standards = new XmlStandards();
-            string[] installedtStandards = standards.InstalledStandards();
+            string[] installedStandards = standards.InstalledStandards();
             // With no standards installed the standards reports are hidden. In that case their
             // Enabled state is left as the block above set it.
-            if (installedtStandards == null || installedtStandards.Length == 0)
+            if (installedStandards == null || installedStandards.Length == 0)
             {
                 radRadioButtonLorvatorStandards.Visible = false;
                 radRadioButtonLorvatorStandardsMastery.Visible = false;
@@ -275,9 +275,6 @@ namespace Lorvator.Reporting
                 radRadioButtonLorvatorStandardsMastery.Enabled = true;
                 radRadioButtonLorvatorParticipantStandards.Enabled = true;
             }
-            string fileRootName = Path.GetFileNameWithoutExtension(Filename);
-            string directoryPath = Path.GetDirectoryName(Filename);
-            string fileNameRoot = Path.Combine(directoryPath, fileRootName);
 
             // The three Flash/PDF buttons are enabled for any existing file, whatever its
             // contents.
@@ -392,7 +389,7 @@ namespace Lorvator.Reporting
             // Every path below reads the file, so a missing or empty path stops here.
             if (!File.Exists(Filename))
             {
-                MessageBox.Show(ReadCsv.SharedLocalizer.GetStringID((int)Strings.Error.PleaseSelectValidResultsFile), ReadCsv.SharedLocalizer.GetStringID((int)Strings.Label.Error));
+                MessageBox.Show(ReadCsv.SharedLocalizer[Strings.Error.PleaseSelectValidResultsFile], ReadCsv.SharedLocalizer[Strings.Label.Error]);
                 return;
             }
 
@@ -406,7 +403,7 @@ namespace Lorvator.Reporting
                 if (radComboBoxExport.SelectedIndex == 0)
                 {
                     //CSV
-                    string fileame = Path.ChangeExtension(Filename, "CSV");
+                    string csvFileName = Path.ChangeExtension(Filename, "CSV");
                     // -1 means no override. With the box checked, the parsed value replaces every
                     // question's points, for example 2 makes every question worth 2.
                     int globalPoints = -1;
@@ -414,10 +411,10 @@ namespace Lorvator.Reporting
                     {
                         globalPoints = GlobalPoints;
                     }
-                    participantlist.SaveResultsAsCSV(fileame, participantlist.Questions, participantlist.SpontaneousQuestions, globalPoints);
+                    participantlist.SaveResultsAsCSV(csvFileName, participantlist.Questions, participantlist.SpontaneousQuestions, globalPoints);
                     // The CSV opens in whatever application the shell associates with that
                     // extension.
-                    Lorvator.Shared.Shell.Open(fileame);
+                    Lorvator.Shared.Shell.Open(csvFileName);
                     return;
                 }
                 else

@@ -33,7 +33,7 @@ namespace Lorvator.Languages
             GroupListReport = 613,
             ParticipantListReport = 614,
             AttendanceReportToolTip = 615,
-            ParticipantComparrisonReport = 616,
+            ParticipantComparisonReport = 616,
             StandardsReport = 617,
             StandardsMasteryReportToolTip = 618,
             ParticipantQuestionSummaryReportToolTip = 619,
