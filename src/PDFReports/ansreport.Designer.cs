@@ -81,7 +81,7 @@ namespace Lorvator.Reporting.PDFReports
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Answer Report";
-            this.Load += new System.EventHandler(this.pdfreport_Load);
+            this.Load += new System.EventHandler(this.ansreport_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

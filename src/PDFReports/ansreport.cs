@@ -860,7 +860,7 @@ namespace Lorvator.Reporting.PDFReports
             }
         }
 
-        private void pdfreport_Load(object sender, EventArgs e)
+        private void ansreport_Load(object sender, EventArgs e)
         {
 
         }
